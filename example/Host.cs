@@ -203,7 +203,7 @@ public static class Host
 	}
 
 	/// <summary>Prints the current screen and each active object under it, the other active objects
-	/// on the Canvas, the table, the music volume and, in game, the cue.</summary>
+	/// on the Canvas, the table, the music volume and, in game, the cue and the balls on the table.</summary>
 	public static void Look()
 	{
 		Console.WriteLine("screen: " + mainScript.curScreen);
@@ -220,6 +220,7 @@ public static class Host
 			Transform stick = GameObject.Find("cue").transform.Cast<Transform>().FirstOrDefault(s => s.gameObject.activeSelf);
 			Console.WriteLine(stick == null ? "cue: hidden" : "cue: " + stick.name + " yaw " + Format(GameObject.Find("cueParent").transform.eulerAngles.y)
 				+ (GameObject.Find("cueParent/guideArrow").activeSelf ? " guide" : string.Empty));
+			Console.WriteLine("balls:" + string.Concat(GameObject.Find("ballsParent").transform.Cast<Transform>().Where(b => b.gameObject.activeSelf).Select(b => " " + b.name)));
 		}
 	}
 

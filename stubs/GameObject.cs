@@ -105,7 +105,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	/// <summary>Local values only: world values do not follow the parent, since nothing is drawn.</summary>
 	public class Transform : Component, IEnumerable
@@ -150,11 +150,8 @@ namespace UnityEngine
 			return found;
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Quaternion turn = Quaternion.Euler(xAngle, yAngle, zAngle);
-			localRotation = relativeTo == Space.World ? turn * localRotation : localRotation * turn;
-		}
+		/// <summary>Turns about the world axes.</summary>
+		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => localRotation = Quaternion.Euler(xAngle, yAngle, zAngle) * localRotation;
 
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
