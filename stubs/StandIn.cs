@@ -86,8 +86,7 @@ namespace UnityEngine
 			Input.Clear();
 		}
 
-		static IEnumerable<MonoBehaviour> Running() =>
-			AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled);
+		static IEnumerable<MonoBehaviour> Running() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled);
 
 		/// <summary>Clears the world for a test: objects, invokes, time, input and the prefs held in memory.</summary>
 		public static void ResetWorld()
