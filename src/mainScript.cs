@@ -518,7 +518,7 @@ public class mainScript : MonoBehaviour
 		musicVol = PlayerPrefs.GetFloat("musicVol", 0.75f);
 		sensitivityValue = PlayerPrefs.GetFloat("sensitivityValue", 1f);
 		selectedTable = PlayerPrefs.GetInt("selectedTable", 0);
-		guideEnabled = PlayerPrefs.GetInt("guideEnabled", 0)==1 ? true:false;
+		guideEnabled = PlayerPrefs.GetInt("guideEnabled", 1)==1 ? true:false;
 		// Star counts are stored as one integer array of TOTAL_LEVELS entries, each from 0 to 3,
 		// and they index starsTexArray.
 		starsGainedArray = PlayerPrefsX.GetIntArray("starsGainedArray", 0, TOTAL_LEVELS);

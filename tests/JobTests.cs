@@ -171,7 +171,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void SettingsChangeAreSavedOnLeavingAndLastToTheNextStart()
 	{
-		Run("switchScreen Settings", "onClickHandModeSelect", "onClickTableSelection", "onGuideEnabledToggle true",
+		Run("switchScreen Settings", "onClickHandModeSelect", "onClickTableSelection", "onGuideEnabledToggle false",
 			"onSoundEnabledToggle false", "onMusicSliderValueChange 0.3", "onSensitivitySliderValueChange 1.5");
 		Assert.False(PlayerPrefs.HasKey("handMode"));
 		Run("escape");
@@ -184,7 +184,7 @@ public class JobTests : GameTest
 		Assert.Equal(1.5f, Find("Canvas/Settings/SettingsBg/Group1/SensitivitySlider").GetComponent<Slider>().value);
 		Assert.Equal(0.3f, Find("Canvas/Settings/SettingsBg/Group1/MusicSlider").GetComponent<Slider>().value);
 		Play(1);
-		Assert.True(Shown("cueParent/guideArrow"));
+		Assert.False(Shown("cueParent/guideArrow"));
 		Assert.DoesNotContain("sound:", Run("pocket 1"));
 	}
 
