@@ -1271,7 +1271,7 @@ public class mainScript : MonoBehaviour
 	{
 		setInitialStrikePower();
 
-		if((int) handMode == 0)
+		if(handMode == HAND_MODE.Right)
 		{
 			powerMetersParentRectTrans.anchorMin = new Vector2(1f, powerMetersParentRectTrans.anchorMin.y);
 			powerMetersParentRectTrans.anchorMax = new Vector2(1f, powerMetersParentRectTrans.anchorMax.y);
@@ -2393,7 +2393,7 @@ public class mainScript : MonoBehaviour
 	
 	public void onClickHandModeSelect()
 	{
-		if((int) handMode == 0)
+		if(handMode == HAND_MODE.Right)
 		{
 			handMode = HAND_MODE.Left;
 		}
