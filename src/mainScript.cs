@@ -2245,16 +2245,16 @@ public class mainScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// TOTAL_LEVELS serves here as the divisor for seconds per minute, so this output depends on it
-	/// being 60. For example, 3725 gives "1h 2m 5s".
+	/// Seconds as hours, minutes and seconds, leaving out any part that is zero. For example, 3725
+	/// gives "1h 2m 5s".
 	/// </summary>
 	string formatTime(int curTime)
 	{
 		if(curTime > 0)
 		{
 			int curTimeHour = curTime/3600;
-			int curTimeMin = (curTime/(TOTAL_LEVELS)) % (TOTAL_LEVELS);
-			int curTimeSec = curTime % (TOTAL_LEVELS);
+			int curTimeMin = (curTime/60) % 60;
+			int curTimeSec = curTime % 60;
 			
 			return(( curTimeHour>0 ? (curTimeHour + "h ") : string.Empty) 
 				+ (curTimeMin>0 ? (curTimeMin + "m ") : string.Empty) 
@@ -2266,17 +2266,16 @@ public class mainScript : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Input is in tenths of a second. With TOTAL_LEVELS at 60, 754 gives "1:15.4", and 95 gives
-	/// "9.5".
+	/// Input is in tenths of a second. For example, 754 gives "1:15.4", and 95 gives "9.5".
 	/// </summary>
 	string formatInGameTime(int curTime)
 	{
-		int curTimeMillisec = curTime % 10;
+		int curTimeTenths = curTime % 10;
 		int curTimeSimple = (curTime/10);
-		int curTimeMin = (curTimeSimple/(TOTAL_LEVELS));
-		int curTimeSec = (curTimeSimple % (TOTAL_LEVELS));
+		int curTimeMin = (curTimeSimple/60);
+		int curTimeSec = (curTimeSimple % 60);
 		
-		return((curTimeMin>0 ? (curTimeMin + ":") : string.Empty) + curTimeSec + "." + curTimeMillisec);
+		return((curTimeMin>0 ? (curTimeMin + ":") : string.Empty) + curTimeSec + "." + curTimeTenths);
 	}
 
 	void blurGameView(bool val)
