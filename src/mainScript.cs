@@ -426,7 +426,7 @@ public class mainScript : MonoBehaviour
 
 		guideArrowObj = GameObject.Find("cueParent/guideArrow");
 		
-		for(i=0; i< levelsInOneScreen; i++)
+		for(i=0; i< ballsArray.Length; i++)
 		{
 			ballsArray[i] = GameObject.Find("ballsParent/" + (i+1));
 			ballsRigidbodyArray[i] = ballsArray[i].GetComponent<Rigidbody>();
@@ -438,8 +438,8 @@ public class mainScript : MonoBehaviour
 			cuesObjArray[i].SetActive(false);
 		}
 
-		ballPositions = new Vector3[levelsInOneScreen];
-		for(i=0; i< levelsInOneScreen; i++)
+		ballPositions = new Vector3[ballsArray.Length];
+		for(i=0; i< ballsArray.Length; i++)
 		{
 			ballPositions[i] = GameObject.Find("" + (i+1)).transform.position;
 		}
@@ -798,7 +798,7 @@ public class mainScript : MonoBehaviour
 				if(thisRigidbody.velocity.magnitude < BALL_STANDING_VEL && !ballIsStanding)
 				{
 					ballIsStanding = true;
-					for(i=0; i< levelsInOneScreen; i++)
+					for(i=0; i< ballsArray.Length; i++)
 					{
 						if(ballsArray[i].activeSelf && ballsRigidbodyArray[i].mass == .6f) 
 						{
@@ -1325,7 +1325,7 @@ public class mainScript : MonoBehaviour
 	{
 		if(val)
 		{
-			for(i=0; i< levelsInOneScreen; i++)
+			for(i=0; i< ballsArray.Length; i++)
 			{
 				if(ballsArray[i].activeSelf) ballsArray[i].SetActive(false);
 			}
@@ -1350,7 +1350,7 @@ public class mainScript : MonoBehaviour
 		}
 		else
 		{
-			for(i=0; i< levelsInOneScreen; i++)
+			for(i=0; i< ballsArray.Length; i++)
 			{
 				ballsArray[i].SetActive(false);
 			}
@@ -1726,7 +1726,7 @@ public class mainScript : MonoBehaviour
 	
 	void setAllBallKinematic(bool val, int exception)
 	{
-		for(i=0; i< levelsInOneScreen; i++)
+		for(i=0; i< ballsArray.Length; i++)
 		{
 			if(exception != i && ballsArray[i].activeSelf) ballsRigidbodyArray[i].isKinematic = val;
 		}
