@@ -21,7 +21,7 @@ public class mainScript : MonoBehaviour
 
 	public static int startupCounter;
 	
-	private const float touchDeviderPlatformWise = 20f;
+	private const float touchDividerPlatformWise = 20f;
 	public LayerMask ballLineLayerMask;
 	public LayerMask ballsLayerMask;
 	private GameObject ballLineObj;
@@ -741,7 +741,7 @@ public class mainScript : MonoBehaviour
 				{
 					checkFixedUpdateBallTouch = false;
 					firstBallTouched = true;
-					playSoundFX(ballHitSound[UnityEngine.Random.Range(0,2)], Mathf.Clamp(thisRigidbody.velocity.magnitude/touchDeviderPlatformWise, 0.04f, 1f));
+					playSoundFX(ballHitSound[UnityEngine.Random.Range(0,2)], Mathf.Clamp(thisRigidbody.velocity.magnitude/20f, 0.04f, 1f));
 					// The target gets less speed the more oblique the hit. At 0° it gets 1.05× the
 					// cue speed, and at 45° about 0.55× (|1.05 − 0.5|).
 					firstTargetBallToHit.GetComponent<Rigidbody>().velocity = lastTargetVector * (velocityOnHit * Mathf.Abs(1.05f - angleOnHit/90f));
@@ -859,7 +859,7 @@ public class mainScript : MonoBehaviour
 								// normalised to a 480-pixel-wide screen, scaled by swipe speed in
 								// pixels per second (clamped 1..1000, relative to 125), limited to
 								// ±10° per frame, and then multiplied by the sensitivity setting.
-								touchValueX = Mathf.Clamp(touchData.deltaPosition.x / screenMul / touchDeviderPlatformWise * (Mathf.Clamp((touchData.deltaPosition.magnitude / touchData.deltaTime), 1f, 1000f)/125f), -10f, 10f) * sensitivityValue;
+								touchValueX = Mathf.Clamp(touchData.deltaPosition.x / screenMul / touchDividerPlatformWise * (Mathf.Clamp((touchData.deltaPosition.magnitude / touchData.deltaTime), 1f, 1000f)/125f), -10f, 10f) * sensitivityValue;
 							}
 							cueX += touchValueX;
 							
@@ -2029,7 +2029,7 @@ public class mainScript : MonoBehaviour
 
 			if(thisRigidbody.velocity.magnitude > 0.05f && thisAudioComponent.isPlaying == false)
 			{
-				playSoundFX(ballHitSound[UnityEngine.Random.Range(0,2)], Mathf.Clamp(thisRigidbody.velocity.magnitude/touchDeviderPlatformWise, 0.06f, 1f));
+				playSoundFX(ballHitSound[UnityEngine.Random.Range(0,2)], Mathf.Clamp(thisRigidbody.velocity.magnitude/20f, 0.06f, 1f));
 			}
 		}
 	}
