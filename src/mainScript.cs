@@ -270,7 +270,7 @@ public class mainScript : MonoBehaviour
 	private Color[] ambientColorsGround = new Color[]{new Color(0.7607843f, 1f, 0.40392157f, 1f),new Color(0.44313726f, 0.8862745f, 1f, 1f),new Color(1f, 0.77254903f, 0.6392157f, 1f)};
 
 	private int starToShowCount;
-	private System.Collections.Hashtable screensNameArray;
+	private Hashtable screensNameArray;
 	private string[] screensNameStringsArray = new string[]{"MainMenu", "SelectLevel", "About", "Settings", "Stats", "InGame", "Pause", "GameOver", "MessageBox", "Help", "SelectCue", "Rules"};
 	private GameObject[] screensObjArray;
 	public static bool bAnimateGui = true;
@@ -1130,8 +1130,7 @@ public class mainScript : MonoBehaviour
 
 	Matrix4x4 MatrixLerp(Matrix4x4 from, Matrix4x4 to, float time)
 	{
-		Matrix4x4 mtx;
-		mtx = new Matrix4x4();
+		Matrix4x4 mtx = new Matrix4x4();
 		for (int x = 0; x < 16; x++)
 			mtx[x] = Mathf.Lerp(from[x], to[x], time);
 			
@@ -1795,7 +1794,7 @@ public class mainScript : MonoBehaviour
 		
 		if(gamePaused == true)
 		{
-			Screen.sleepTimeout = -2;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			showPowerMeter(false);
 			blurGameView(true);
 			Time.timeScale= 0f;
@@ -1968,7 +1967,7 @@ public class mainScript : MonoBehaviour
 		
 		if(!cueBallPotted)
 		{
-			if(collision.GetComponent<Collider>().name == "holesTrigger")
+			if(collision.name == "holesTrigger")
 			{
 				cueBallPotted = true;
 				playSoundFX(ballPocketSound[UnityEngine.Random.Range(0,2)], 1f);
@@ -2079,7 +2078,7 @@ public class mainScript : MonoBehaviour
 	{
 		curScreen = screensNameStringsArray[0];
 		prevScreen = screensNameStringsArray[0];
-		screensNameArray = new System.Collections.Hashtable();
+		screensNameArray = new Hashtable();
 		screensObjArray = new GameObject[screensNameStringsArray.Length];
 		
 		for(i=0; i< screensObjArray.Length; i++)

@@ -49,6 +49,11 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int SystemSetting = -2;
+	}
+
 	public static class Application
 	{
 		public static string version => "1.0";
